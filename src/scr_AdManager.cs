@@ -70,7 +70,10 @@ public class scr_AdManager : MonoBehaviour {
 		// If no ad is ready, nothing is shown and the callback never runs, so rewardPlayer keeps
 		// its previous value.
 		if(Advertisement.isReady(zone))
+		{
 		   Advertisement.Show(zone, options);
+		   StartCoroutine(WaitForAd());
+		}
 	}
 	
 	/// <summary>

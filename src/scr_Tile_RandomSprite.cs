@@ -23,7 +23,7 @@ public class scr_Tile_RandomSprite : MonoBehaviour {
 		int tile_special_pos = Random.Range(0, tile_special.Length);
 		int tile_common_pos = Random.Range(0, tile_common.Length);
 
-		direction = Random.Range(1, 4);
+		direction = Random.Range(1, 5);
 		switch(direction)
 		{
 			case 1:
