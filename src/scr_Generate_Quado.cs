@@ -471,7 +471,7 @@ public class scr_Generate_Quado : MonoBehaviour
     {
         for (int i = a.Length - 1; i > 0; i--)
         {
-            int index = Random.Range(0, i);
+            int index = Random.Range(0, i + 1);
 
             int temp = a[i];
             a[i] = a[index];

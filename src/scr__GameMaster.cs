@@ -133,10 +133,12 @@ public class scr__GameMaster : MonoBehaviour {
 			}
 
 			if (isSaveOrNot) {
+				if (this.GUI_SaveOrNotOption.activeSelf == false) {
+					this.audioManagerPrefab.GetComponent<scr_AudioManager> ().playSoundFX (8);
+				}
 				this.GUI_SaveOrNotOption.SetActive (true);
 				this.GUI_LoadingScreenPrefab.SetActive (false);
 				this.performanceStarsPrefab.SetActive (false);
-				this.audioManagerPrefab.GetComponent<scr_AudioManager> ().playSoundFX (8);
 
 				if (scr__GameMaster.mazeOriginClone != null) {
 					scr__GameMaster.mazeOriginClone.SetActive (false);
@@ -157,7 +159,9 @@ public class scr__GameMaster : MonoBehaviour {
 
 			if (isGameOver) {
                 fireWorkPrefab.SetActive(true);
-                playerClone.GetComponent<Transform> ().rotation = Quaternion.identity;
+				if (playerClone != null) {
+					playerClone.GetComponent<Transform> ().rotation = Quaternion.identity;
+				}
 
 				dataManager.GetComponent<scr_DataManager> ().Save ();
 
@@ -509,7 +513,9 @@ public class scr__GameMaster : MonoBehaviour {
 				playerClone.GetComponent<AudioSource>().mute = true;
 			}
 			audioManager.GetComponent<AudioSource>().mute = true;
-			finishLine.SetActive (false);
+			if (finishLine != null) {
+				finishLine.SetActive (false);
+			}
 
 			GameObject[] mazeObject = GameObject.FindGameObjectsWithTag ("Maze");
 			foreach (GameObject mazeSystem in mazeObject) {
@@ -560,8 +566,12 @@ public class scr__GameMaster : MonoBehaviour {
 		GUI_Button_Play.SetActive(true);
 		GUI_Button_QuitLevel.SetActive(false);
 
-		playerClone.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
-		finishLine.SetActive (true);
+		if (playerClone != null) {
+			playerClone.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+		}
+		if (finishLine != null) {
+			finishLine.SetActive (true);
+		}
 
 		GameObject[] mazeObject = GameObject.FindGameObjectsWithTag ("Maze");
 		foreach (GameObject mazeSystem in mazeObject) {
@@ -571,13 +581,15 @@ public class scr__GameMaster : MonoBehaviour {
 			}
 		}
 
-		if (playerClone.GetComponent<scr_PlayerControl> ().spawnEffectClone != null) {
-			playerClone.GetComponent<scr_PlayerControl> ().spawnEffectClone.SetActive (true);
+		if (playerClone != null) {
+			if (playerClone.GetComponent<scr_PlayerControl> ().spawnEffectClone != null) {
+				playerClone.GetComponent<scr_PlayerControl> ().spawnEffectClone.SetActive (true);
+			}
+			if (playerClone.GetComponent<scr_PlayerControl> ().hitEffectClone != null) {
+				playerClone.GetComponent<scr_PlayerControl> ().hitEffectClone.SetActive (true);
+			}
+			playerClone.GetComponent<scr_PlayerControl> ().slidingEffectPrefab.SetActive (true);
 		}
-		if (playerClone.GetComponent<scr_PlayerControl> ().hitEffectClone != null) {
-			playerClone.GetComponent<scr_PlayerControl> ().hitEffectClone.SetActive (true);
-		}
-		playerClone.GetComponent<scr_PlayerControl> ().slidingEffectPrefab.SetActive (true);
 		ButtonSound ();
 		scr__GameMaster.sceneTransition.GetComponent<scr_SceneTransition> ().sceneTransition ();
 	}

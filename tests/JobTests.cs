@@ -84,6 +84,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void SteerAndRoll_TurnGravityAndCamera_AndMarkTheTrackers()
 	{
+		Launch(1, null);
 		NewGame(1);
 		Play("click TapToContinue", "roll");
 		Assert.Equal(2, scr__GameMaster.roomVisited);
@@ -227,6 +228,15 @@ public class JobTests : GameTest
 		Play("click TapToContinue");
 		Assert.False(Player.GetComponent<AudioSource>().mute);
 		Assert.Equal(1, Time.timeScale);
+
+		// Paused and resumed before the first maze is built: no player yet.
+		Launch(7, null);
+		Play("click PlayGame", "click MazeSelection 1");
+		gm.Inspector_Menu();
+		gm.Inspector_ResumeGame();
+		Play("wait 0.02", "click TapToContinue");
+		Assert.True(Player.activeSelf && scr__GameMaster.finishLine.activeSelf);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -241,6 +251,15 @@ public class JobTests : GameTest
 		Assert.True(gm.GUI_Menu.activeSelf && gm.GUI_Button_Play.activeSelf);
 		Assert.False(gm.GUI_GameOver.activeSelf || gm.GUI_Button_QuitLevel.activeSelf);
 		Assert.Equal(0, gm.CameraPrefab.transform.position.x);
+
+		// Quit before the first maze is built: no player yet.
+		Launch(7, null);
+		Play("click PlayGame", "click MazeSelection 1");
+		gm.Inspector_Menu();
+		gm.Inspector_QuitLevel();
+		Play("wait 0.02");
+		Assert.True(gm.GUI_GameOver.activeSelf);
+		Assert.False(scr__GameMaster.isGameOver || scr__GameMaster.isGamePlay);
 	}
 
 	[Fact]
