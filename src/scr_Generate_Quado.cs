@@ -313,8 +313,7 @@ public class scr_Generate_Quado : MonoBehaviour
         // placed.
         if (collidedTile = Physics2D.OverlapPoint(new Vector2(x_tile, y_tile), tileMask))
         {
-            GameObject destroyTile = collidedTile.gameObject;
-            Destroy(destroyTile);
+            Destroy(collidedTile.gameObject);
         }
 
         finishLineClone = Instantiate(finishLinePrefab, new Vector2(x_fLine, y_fLine), Quaternion.identity) as GameObject;
@@ -499,8 +498,7 @@ public class scr_Generate_Quado : MonoBehaviour
         if (collidedTile = Physics2D.OverlapPoint(new Vector2(xx, yy), tileMask))
         {
             // Find collider2d from Physics2D at the exact location, and destroy it.
-            GameObject destroyTile = collidedTile.gameObject;
-            Destroy(destroyTile);
+            Destroy(collidedTile.gameObject);
 
             // Spawn tracker.
             trackerClone = Instantiate(trackerPrefab, new Vector2(xx, yy), Quaternion.identity) as GameObject;
@@ -526,8 +524,7 @@ public class scr_Generate_Quado : MonoBehaviour
     /// </summary>
     private void setMazeToWorldOrigin()
     {
-        Transform mastMazeOriginCloneTransform = mazeOriginClone.GetComponent<Transform>();
-        mastMazeOriginCloneTransform.position = new Vector2(0, 0);
+        mazeOriginClone.GetComponent<Transform>().position = new Vector2(0, 0);
     }
 
     private void spawnItems(int locationx, int locationy)
