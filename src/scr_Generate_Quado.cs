@@ -158,9 +158,9 @@ public class scr_Generate_Quado : MonoBehaviour
             {
                 // About 1 in 75 inner positions get a tracker instead of their usual content. This
                 // leaves some wall slots open from the start, giving extra paths.
-                int spawnTrap = Random.Range(0, 75);
+                int trackerChance = Random.Range(0, 75);
 
-                if (spawnTrap == 0)
+                if (trackerChance == 0)
                 {
                     trackerClone = Instantiate(trackerPrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity) as GameObject;
                     trackerClone.transform.parent = mazeOriginClone.transform;
