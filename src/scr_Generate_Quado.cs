@@ -102,7 +102,7 @@ public class scr_Generate_Quado : MonoBehaviour
 
         // Placed at the centre tile so that moving it to (0, 0) later centres the maze. Integer
         // division applies: 9 tiles give 9 / 2 = 4, and 4 * 5.5 = 22.
-        mazeOriginClone = Instantiate(mazeOriginPrefab, new Vector2(tx_num / 2 * tileGap, ty_num / 2 * tileGap), Quaternion.identity) as GameObject;
+        mazeOriginClone = Instantiate(mazeOriginPrefab, new Vector2(tx_num / 2 * tileGap, ty_num / 2 * tileGap), Quaternion.identity);
     }
 
     /// <summary>
@@ -134,20 +134,20 @@ public class scr_Generate_Quado : MonoBehaviour
         {
             // Border rows run from -1 to tx_num inclusive, so they also cover the corners. The
             // side columns below then only need rows 0 to ty_num - 1.
-            tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, ty_num * tileGap), Quaternion.identity) as GameObject;
+            tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, ty_num * tileGap), Quaternion.identity);
             tileClone.transform.parent = mazeOriginClone.transform;
 
-            tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, -(tileGap)), Quaternion.identity) as GameObject;
+            tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, -(tileGap)), Quaternion.identity);
             tileClone.transform.parent = mazeOriginClone.transform;
         }
 
         // Then, create left and right maze border, since this part no required to do crave, we can spawn it from start.
         for (int y = 0; y < ty_num; y++)
         {
-            tileClone = Instantiate(tilePrefab, new Vector2(-(tileGap), y * tileGap), Quaternion.identity) as GameObject;
+            tileClone = Instantiate(tilePrefab, new Vector2(-(tileGap), y * tileGap), Quaternion.identity);
             tileClone.transform.parent = mazeOriginClone.transform;
 
-            tileClone = Instantiate(tilePrefab, new Vector2(tx_num * tileGap, y * tileGap), Quaternion.identity) as GameObject;
+            tileClone = Instantiate(tilePrefab, new Vector2(tx_num * tileGap, y * tileGap), Quaternion.identity);
             tileClone.transform.parent = mazeOriginClone.transform;
         }
 
@@ -162,7 +162,7 @@ public class scr_Generate_Quado : MonoBehaviour
 
                 if (trackerChance == 0)
                 {
-                    trackerClone = Instantiate(trackerPrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity) as GameObject;
+                    trackerClone = Instantiate(trackerPrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity);
                     trackerClone.transform.parent = mazeOriginClone.transform;
                 }
                 else
@@ -171,14 +171,14 @@ public class scr_Generate_Quado : MonoBehaviour
                     // stay open and may get an orb.
                     if (y % 2 != 0)
                     {
-                        tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity) as GameObject;
+                        tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity);
                         tileClone.transform.parent = mazeOriginClone.transform;
                     }
                     else
                     {
                         if (x % 2 != 0)
                         {
-                            tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity) as GameObject;
+                            tileClone = Instantiate(tilePrefab, new Vector2(x * tileGap, y * tileGap), Quaternion.identity);
                             tileClone.transform.parent = mazeOriginClone.transform;
                         }
                         else
@@ -221,13 +221,13 @@ public class scr_Generate_Quado : MonoBehaviour
             if (pos == 0)
             {
                 cy = _gy_num - 1;
-                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity) as GameObject;
+                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity);
                 createMazeExit(cx, cy, "top");
             }
             else if (pos == 1)
             {
                 cy = 0;
-                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity) as GameObject;
+                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity);
                 createMazeExit(cx, cy, "bottom");
             }
         }
@@ -238,13 +238,13 @@ public class scr_Generate_Quado : MonoBehaviour
             if (pos == 0)
             {
                 cx = 0;
-                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity) as GameObject;
+                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity);
                 createMazeExit(cx, cy, "left");
             }
             else if (pos == 1)
             {
                 cx = _gx_num - 1;
-                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity) as GameObject;
+                craverPrefab = Instantiate(craverPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity);
                 createMazeExit(cx, cy, "right");
             }
         }
@@ -316,7 +316,7 @@ public class scr_Generate_Quado : MonoBehaviour
             Destroy(collidedTile.gameObject);
         }
 
-        finishLineClone = Instantiate(finishLinePrefab, new Vector2(x_fLine, y_fLine), Quaternion.identity) as GameObject;
+        finishLineClone = Instantiate(finishLinePrefab, new Vector2(x_fLine, y_fLine), Quaternion.identity);
         finishLineClone.transform.parent = mazeOriginClone.transform;
 
         scr__GameMaster.finishLine = finishLineClone;
@@ -341,7 +341,7 @@ public class scr_Generate_Quado : MonoBehaviour
                 stacky.Push(cy);
 
                 // Each cell gets a tracker the first time it is pushed.
-                trackerClone = Instantiate(trackerPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity) as GameObject;
+                trackerClone = Instantiate(trackerPrefab, new Vector2(cx * tileGap * 2, cy * tileGap * 2), Quaternion.identity);
                 trackerClone.transform.parent = mazeOriginClone.transform;
             }
 
@@ -501,7 +501,7 @@ public class scr_Generate_Quado : MonoBehaviour
             Destroy(collidedTile.gameObject);
 
             // Spawn tracker.
-            trackerClone = Instantiate(trackerPrefab, new Vector2(xx, yy), Quaternion.identity) as GameObject;
+            trackerClone = Instantiate(trackerPrefab, new Vector2(xx, yy), Quaternion.identity);
             trackerClone.transform.parent = mazeOriginClone.transform;
         }
     }
@@ -513,7 +513,7 @@ public class scr_Generate_Quado : MonoBehaviour
         float x = _gx_num / 2 * tileGap * 2;
         float y = _gy_num / 2 * tileGap * 2;
 
-        playerSpawnerClone = Instantiate(playerSpawnerPrefab, new Vector2(x, y), Quaternion.identity) as GameObject;
+        playerSpawnerClone = Instantiate(playerSpawnerPrefab, new Vector2(x, y), Quaternion.identity);
         playerSpawnerClone.transform.parent = mazeOriginClone.transform;
         scr__GameMaster.playerSpawner = playerSpawnerClone;
     }
@@ -534,7 +534,7 @@ public class scr_Generate_Quado : MonoBehaviour
 
         if (itemChance == 0)
         {
-            orbClone = Instantiate(orbPrefab, new Vector2(locationx * tileGap, locationy * tileGap), Quaternion.identity) as GameObject;
+            orbClone = Instantiate(orbPrefab, new Vector2(locationx * tileGap, locationy * tileGap), Quaternion.identity);
             orbClone.transform.parent = mazeOriginClone.transform;
         }
     }

@@ -13,7 +13,7 @@ public class scr_PlayerControl : MonoBehaviour {
 	{
 		if(createSpanwEffect)
 		{
-			spawnEffectClone = Instantiate(spawnEffectPrefab, transform.position, Quaternion.identity) as GameObject;
+			spawnEffectClone = Instantiate(spawnEffectPrefab, transform.position, Quaternion.identity);
 			createSpanwEffect = false;
 		}
 	}
@@ -22,7 +22,7 @@ public class scr_PlayerControl : MonoBehaviour {
 	{
 		// Only the last hit effect is kept.
 		Destroy(hitEffectClone);
-		hitEffectClone = Instantiate(hitEffectPrefab, transform.position, Quaternion.identity) as GameObject;
+		hitEffectClone = Instantiate(hitEffectPrefab, transform.position, Quaternion.identity);
 	}
 
 	void OnTriggerEnter2D (Collider2D other)

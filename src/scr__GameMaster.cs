@@ -326,7 +326,7 @@ public class scr__GameMaster : MonoBehaviour {
 		float posX = playerSpawner.GetComponent<Transform> ().position.x;
 		float posY = playerSpawner.GetComponent<Transform> ().position.y;
 
-		playerClone = Instantiate (playerPrefab, new Vector2 (posX, posY), Quaternion.identity) as GameObject;
+		playerClone = Instantiate (playerPrefab, new Vector2 (posX, posY), Quaternion.identity);
 
 		playerClone.GetComponent<scr_PlayerControl> ().gravityChangerPrefab = this.gravityChangerPrefab;
 	}
