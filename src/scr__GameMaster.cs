@@ -837,8 +837,7 @@ public class scr__GameMaster : MonoBehaviour {
 			timeLeft -= 10;
 		} 
 		if (Input.GetKeyDown (KeyCode.V)) {
-			OrbCollected += 10;
-			OrbCollected += 10;
+			OrbCollected += 20;
 		} 
 	}
 
