@@ -1,4 +1,4 @@
-// The rules that the jobs rest on, related cases grouped.
+// The rules that the features rest on, related cases grouped.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

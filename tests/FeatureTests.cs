@@ -1,10 +1,10 @@
-// One test for each job of JOBS.md, driven through the start's commands.
+// One test for each thing the game offers a player, driven through the start's commands.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
 	[Fact]
 	public void Launch_ShowsTheMainMenuOfThePlusVersion()
